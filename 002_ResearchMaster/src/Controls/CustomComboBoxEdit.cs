@@ -1,0 +1,18 @@
+using DevExpress.Xpf.Editors;
+using DevExpress.Xpf.Editors.Popups;
+
+
+
+namespace ResearchMaster.Controls
+{
+    public class CustomComboBoxEdit: ComboBoxEdit
+    {
+        
+        /// <summary>
+        /// Base is not called, so the popup value is not applied here.
+        /// </summary>
+        protected override void AcceptPopupValue()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ResearchMaster
+{
+    public interface IBackstageViewService
+    {
+        void Close();
+    }
+}

@@ -1,0 +1,9 @@
+namespace ResearchMaster.Models
+{
+    public enum SearchMode
+    {
+        All,
+        SelectedOnly,
+        SelectedWithChildren
+    }
+}

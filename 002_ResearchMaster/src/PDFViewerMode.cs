@@ -1,0 +1,9 @@
+namespace ResearchMaster
+{
+    public enum PDFViewerMode
+    {
+        Default,
+        SearchResultsNavigation,
+        AnnotationNavigation
+    }
+}

@@ -1,0 +1,9 @@
+namespace ResearchMaster
+{
+    public enum RelatedPapersKind
+    {
+        References,
+        Citations,
+        RecommenedPapers
+    }
+}

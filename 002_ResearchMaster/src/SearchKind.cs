@@ -1,0 +1,10 @@
+namespace ResearchMaster
+{
+    enum SearchKind
+    {
+        Simple,
+        Advanced,
+        Author,
+        ById
+    }
+}
