@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.PdfViewer;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Diagram;
 using System.IO;
@@ -48,12 +47,17 @@ namespace ResearchMaster
             get { return GetProperty(() => HasActiveProject); }
             set { SetProperty(() => HasActiveProject, value); }
         }
-        public NewProjectViewModel NewProjectSettings { get; set; } = new NewProjectViewModel();
+        public NewProjectViewModel NewProjectSettings
+        {
+            get { return GetProperty(() => NewProjectSettings); }
+            set { SetProperty(() => NewProjectSettings, value); }
+        }
 
 
         public MainWindowViewModel()
         {
             HasActiveProject = false;
+            NewProjectSettings = new NewProjectViewModel();
         }
 
         /// <summary>

@@ -58,11 +58,20 @@ namespace ResearchMaster.Dialogs
                 projectFolderEdit.Focus();
                 return;
             }
+
+            MainWindowViewModel viewModel = (MainWindowViewModel)ResearchMasterApplication.MainWindow.DataContext;
+            viewModel.NewProjectSettings = new NewProjectViewModel { Name = projectName.Text, Folder = projectFolderEdit.Text };
+            viewModel.New();
+            if (ResearchMasterApplication.MainWindow.ResearchDiagram.DocumentSource as string == viewModel.NewProjectSettings.FullName)
+            {
+                this.DialogResult = true;
+            }
         }
 
         private void openButton_Click(object sender, RoutedEventArgs e)
         {
-
+            ((MainWindowViewModel)ResearchMasterApplication.MainWindow.DataContext).Open();
+            this.DialogResult = true;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace ResearchMaster.Extensions
             });
         }
 
-        public static void StartFile(string file)
+        public static void StartFile(this string file)
         {
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(file)
             {

@@ -1,6 +1,4 @@
 using DevExpress.Mvvm;
-using DevExpress.Mvvm.DataAnnotations;
-using DevExpress.Xpf.Bars;
 using Newtonsoft.Json;
 using ResearchMaster.Extensions;
 using System;

@@ -1,4 +1,3 @@
-using DevExpress.Utils.Extensions;
 using DevExpress.Utils.Serializing.Helpers;
 using Newtonsoft.Json;
 

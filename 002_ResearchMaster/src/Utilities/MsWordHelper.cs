@@ -1,4 +1,3 @@
-using DevExpress.Xpf.PdfViewer;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.API.Native;
 using System;
