@@ -1,12 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using DevExpress.Diagram.Core;
+using DevExpress.Pdf;
 using ResearchMaster.Controls;
 using ResearchMaster.Dialogs;
 using ResearchMaster.Extensions;
+using ResearchMaster.Models;
+using ResearchMaster.SemanticScholar;
 using ResearchMaster.Services;
 using ResearchMaster.Utilities;
 using ResearchMasterService;
@@ -101,6 +106,86 @@ namespace ResearchMaster
             else
             {
                 diagramControl.Items.Add(topic);
+            }
+        }
+
+        private void searchPapersButton_Click(object sender, RoutedEventArgs e)
+        {
+            WindowExtensions.CreateWindow<SearchPapers>().Show();
+        }
+
+        private void searchInArticlesButton_Click(object sender, RoutedEventArgs e)
+        {
+            WindowExtensions.CreateWindow<SearchInArticles>().Show();
+        }
+
+        /// <summary>
+        /// Writes the BibTeX entries of the project's papers to a file that the user chooses.
+        /// </summary>
+        private async void exportBibTeXButton_Click(object sender, RoutedEventArgs e)
+        {
+            using (var dialog = new System.Windows.Forms.SaveFileDialog { Filter = "BibTeX (*.bib)|*.bib" })
+            {
+                if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                {
+                    return;
+                }
+                try
+                {
+                    var request = new PapersRequest(diagramControl.ProjectArticles.Select(article => article.Id).ToList());
+                    File.WriteAllText(dialog.FileName, await SemanticScholarService.GetBibsAsync(request));
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Semantic Scholar", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes the highlights of every article's PDF, with their comments, to a Word file that
+        /// the user chooses.
+        /// </summary>
+        private void exportHighlightsButton_Click(object sender, RoutedEventArgs e)
+        {
+            using (var dialog = new System.Windows.Forms.SaveFileDialog { Filter = "Word documents (*.docx)|*.docx" })
+            {
+                if (diagramControl.ArticlesPath == null || dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                {
+                    return;
+                }
+
+                var notes = new List<ArticleNote>();
+                foreach (ResearchTopic topic in diagramControl.Topics)
+                {
+                    foreach (Article article in topic.Articles.Where(article => article.FileExists))
+                    {
+                        string file = article.GetArticleLocation(diagramControl.ArticlesPath);
+                        using (var processor = new PdfDocumentProcessor())
+                        {
+                            processor.LoadDocument(file);
+                            foreach (PdfPage page in processor.Document.Pages)
+                            {
+                                foreach (PdfTextMarkupAnnotation highlight in page.Annotations.OfType<PdfTextMarkupAnnotation>().Where(a => a.MarkupType == PdfTextMarkupAnnotationType.Highlight))
+                                {
+                                    notes.Add(new ArticleNote
+                                    {
+                                        ArticleName = article.Paper?.Title ?? article.FileName,
+                                        Comment = highlight.Contents,
+                                        HighlighedText = processor.GetHighlightedText(highlight),
+                                        File = file,
+                                        Topic = topic.Content,
+                                        PageNumber = page.GetPageIndex() + 1,
+                                        AnnotationName = highlight.Name,
+                                        AnnotationArea = processor.GetAnnotationStartArea(highlight),
+                                        Paper = article.Paper
+                                    });
+                                }
+                            }
+                        }
+                    }
+                }
+                MSWordHelper.ExtractHighlightsFromArticles(dialog.FileName, notes);
             }
         }
     }
