@@ -43,14 +43,14 @@ namespace ResearchMaster
         /// <summary>
         /// Article files are copied from the current articles folder to the new one before the
         /// diagram is saved under the new name. Only ResearchTopic items with an Articles list are
-        /// visited.
+        /// visited, the topics inside topics included.
         /// </summary>
         public void SaveAs(NewProjectViewModel newProjectSettings)
         {
             //Copy the articles to new location
             string oldArticlesPath = DesignerControl.ArticlesPath;
             string newArticlesPath = newProjectSettings.ArticlesFolder;
-            foreach(var item in DesignerControl.Items)
+            foreach(var item in DesignerControl.Topics)
             {
                 if(item is ResearchTopic topic)
                 {

@@ -163,7 +163,15 @@ namespace ResearchMaster
                         string file = article.GetArticleLocation(diagramControl.ArticlesPath);
                         using (var processor = new PdfDocumentProcessor())
                         {
-                            processor.LoadDocument(file);
+                            try
+                            {
+                                processor.LoadDocument(file);
+                            }
+                            catch (Exception ex)
+                            {
+                                MessageBox.Show(file + ": " + ex.Message, "Application error", MessageBoxButton.OK, MessageBoxImage.Error);
+                                continue;
+                            }
                             foreach (PdfPage page in processor.Document.Pages)
                             {
                                 foreach (PdfTextMarkupAnnotation highlight in page.Annotations.OfType<PdfTextMarkupAnnotation>().Where(a => a.MarkupType == PdfTextMarkupAnnotationType.Highlight))

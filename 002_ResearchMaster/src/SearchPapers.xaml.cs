@@ -77,7 +77,7 @@ namespace ResearchMaster
                     case SearchKind.Author:
                         SearchResultsExtended<Author> authors = await SemanticScholarService.GetAuthorsAsync(new NameValueCollection { { "query", query } }.GetQueryString(), offset);
                         authorsGrid.ItemsSource = authors.Data;
-                        ShowPage(authors.Total, authors.Next);
+                        ShowPage(authors.Offset, authors.Data?.Count ?? 0, authors.Total, authors.Next);
                         break;
                     case SearchKind.ById:
                         string[] ids = StringHelper.Split(query, ",; ").Where(id => id.Length > 0).ToArray();
@@ -85,7 +85,7 @@ namespace ResearchMaster
                             ? new List<Publication> { await SemanticScholarService.GetPaperAsync(ids[0]) }
                             : (await SemanticScholarService.GetPapersAsync(new PapersRequest(ids.ToList()))).Where(paper => paper != null).ToList();
                         papersGrid.ItemsSource = papers;
-                        ShowPage(papers.Count, 0);
+                        ShowPage(0, papers.Count, papers.Count, 0);
                         break;
                     default:
                         string text = HttpUtility.UrlEncode(query);
@@ -100,7 +100,7 @@ namespace ResearchMaster
                         }
                         SearchResultsExtended<Publication> results = await SemanticScholarService.PaperSearchAsync(text, offset);
                         papersGrid.ItemsSource = results.Data;
-                        ShowPage(results.Total, results.Next);
+                        ShowPage(results.Offset, results.Data?.Count ?? 0, results.Total, results.Next);
                         break;
                 }
             }
@@ -111,9 +111,9 @@ namespace ResearchMaster
             Mouse.OverrideCursor = cursor;
         }
 
-        private void ShowPage(int total, int nextOffset)
+        private void ShowPage(int offset, int count, int total, int nextOffset)
         {
-            totalText.Text = total + " found";
+            totalText.Text = count == 0 ? "Nothing found" : (offset + 1) + " to " + (offset + count) + " of " + total;
             next = nextOffset;
             nextButton.IsEnabled = nextOffset > 0;
         }
