@@ -19,7 +19,7 @@ namespace ResearchMaster
         /// <summary>
         /// The updater's data folder, which holds the settings too.
         /// </summary>
-        public static string DataFolder { get; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ResearchMaster");
+        private static string DataFolder { get; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ResearchMaster");
 
         private static string SettingsFile => Path.Combine(DataFolder, "settings.json");
 
