@@ -1,5 +1,5 @@
 // Stand-in for DevExpress's criteria language (DevExpress.Data.Filtering): the operators of a
-// filter and their text forms, such as [Year] = 2020 or Contains([Title], 'x').
+// filter, and the text forms of their operands: [Title] and 'x'.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -27,11 +27,6 @@ namespace DevExpress.Data.Filtering
             OperatorType = operatorType;
             Operands = operands.ToList();
         }
-
-        public override string ToString()
-        {
-            return "(" + string.Join(" " + OperatorType + " ", Operands) + ")";
-        }
     }
 
     public enum BinaryOperatorType
@@ -46,8 +41,6 @@ namespace DevExpress.Data.Filtering
 
     public class BinaryOperator : CriteriaOperator
     {
-        private static readonly string[] symbols = { "=", "<>", ">", "<", ">=", "<=" };
-
         public CriteriaOperator LeftOperand { get; }
         public CriteriaOperator RightOperand { get; }
         public BinaryOperatorType OperatorType { get; }
@@ -62,11 +55,6 @@ namespace DevExpress.Data.Filtering
         public BinaryOperator(string propertyName, object value, BinaryOperatorType operatorType = BinaryOperatorType.Equal)
             : this(new OperandProperty(propertyName), new OperandValue(value), operatorType)
         {
-        }
-
-        public override string ToString()
-        {
-            return LeftOperand + " " + symbols[(int)OperatorType] + " " + RightOperand;
         }
     }
 
@@ -90,13 +78,6 @@ namespace DevExpress.Data.Filtering
         {
             OperatorType = operatorType;
             Operands = operands.ToList();
-        }
-
-        public override string ToString()
-        {
-            return OperatorType == FunctionOperatorType.Custom
-                ? ((OperandValue)Operands[0]).Value + "(" + string.Join(", ", Operands.Skip(1)) + ")"
-                : OperatorType + "(" + string.Join(", ", Operands) + ")";
         }
     }
 

@@ -30,11 +30,6 @@ namespace DevExpress.Mvvm
         {
             return services.LastOrDefault(type.IsInstanceOfType);
         }
-
-        public T GetService<T>() where T : class
-        {
-            return GetService(typeof(T)) as T;
-        }
     }
 
     /// <summary>

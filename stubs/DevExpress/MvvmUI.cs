@@ -127,15 +127,6 @@ namespace DevExpress.Mvvm.UI
     {
         public Type Type { get; set; }
 
-        public ViewModelSourceExtension()
-        {
-        }
-
-        public ViewModelSourceExtension(Type type)
-        {
-            Type = type;
-        }
-
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
             return ViewModelSource.Create(Type);
