@@ -89,6 +89,7 @@ namespace ResearchMaster
         {
             if (await RunRegistrationCheck(false))
             {
+                mainPanel.IsEnabled = true;
                 new NewProject { Owner = this }.ShowDialog();
             }
         }

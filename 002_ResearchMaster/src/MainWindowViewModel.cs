@@ -133,8 +133,7 @@ namespace ResearchMaster
         /// </summary>
         public void NewInitialize()
         {
-            this.NewProjectSettings = new NewProjectViewModel();
-            this.NewProjectSettings.Folder = AppSettings.RecentFolderOpenned;  
+            this.NewProjectSettings = new NewProjectViewModel { Folder = AppSettings.RecentFolderOpenned };
         }
 
         public void Save()

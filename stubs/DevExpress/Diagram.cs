@@ -3,6 +3,7 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 using DevExpress.Diagram.Core;
 
 namespace DevExpress.Xpf.Diagram
@@ -45,6 +46,18 @@ namespace DevExpress.Xpf.Diagram
             if (GetTemplateChild("PART_Surface") is TreeView surface)
             {
                 surface.SelectedItemChanged += (sender, e) => PrimarySelection = e.NewValue as DiagramItem;
+                // A title's TextBox takes the click, so the topic whose title gets the focus is selected.
+                surface.GotKeyboardFocus += (sender, e) =>
+                {
+                    for (var element = e.NewFocus as DependencyObject; element is Visual; element = VisualTreeHelper.GetParent(element))
+                    {
+                        if (element is TreeViewItem item)
+                        {
+                            item.IsSelected = true;
+                            return;
+                        }
+                    }
+                };
             }
         }
 

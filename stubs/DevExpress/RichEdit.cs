@@ -146,11 +146,13 @@ namespace DevExpress.XtraRichEdit.API.Native
                 paragraph.Append(new W.OutlineLevel { Val = OutlineLevel.Value });
             }
 
-            var style = new W.Style(new W.StyleName { Val = Name }, paragraph, run) { Type = W.StyleValues.Paragraph, StyleId = styleId };
+            // The schema's order: name, qFormat, pPr, rPr.
+            var style = new W.Style(new W.StyleName { Val = Name }) { Type = W.StyleValues.Paragraph, StyleId = styleId };
             if (Primary)
             {
                 style.Append(new W.PrimaryStyle());
             }
+            style.Append(paragraph, run);
             return style;
         }
 

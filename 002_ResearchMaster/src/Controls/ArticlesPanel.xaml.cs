@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows;
+using System.Windows.Input;
 
 namespace ResearchMaster.Controls
 {
@@ -22,6 +23,11 @@ namespace ResearchMaster.Controls
         private void openButton_Click(object sender, RoutedEventArgs e)
         {
             (grid.SelectedItem as Article)?.Open();
+        }
+
+        private void grid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            openButton_Click(sender, e);
         }
 
         /// <summary>
