@@ -173,24 +173,7 @@ namespace ResearchMaster
                                 MessageBox.Show(file + ": " + ex.Message, "Application error", MessageBoxButton.OK, MessageBoxImage.Error);
                                 continue;
                             }
-                            foreach (PdfPage page in processor.Document.Pages)
-                            {
-                                foreach (PdfTextMarkupAnnotation highlight in page.Annotations.OfType<PdfTextMarkupAnnotation>().Where(a => a.MarkupType == PdfTextMarkupAnnotationType.Highlight))
-                                {
-                                    notes.Add(new ArticleNote
-                                    {
-                                        ArticleName = article.Paper?.Title ?? article.FileName,
-                                        Comment = highlight.Contents,
-                                        HighlighedText = processor.GetHighlightedText(highlight),
-                                        File = file,
-                                        Topic = topic.Content,
-                                        PageNumber = page.GetPageIndex() + 1,
-                                        AnnotationName = highlight.Name,
-                                        AnnotationArea = processor.GetAnnotationStartArea(highlight),
-                                        Paper = article.Paper
-                                    });
-                                }
-                            }
+                            notes.AddRange(processor.GetHighlightNotes(topic.Content, article, file));
                         }
                     }
                 }

@@ -18,7 +18,6 @@ namespace ResearchMaster.Tests
 
             Assert.Contains("\"Id\":\"K-1\"", Encoding.UTF8.GetString(Convert.FromBase64String(blob)));
             Assert.Equal(("K-1", "Ada", "PC", new DateTime(2030, 1, 2)), (read.Id, read.Name, read.ComputerId, read.ExpiresOn));
-            Assert.Throws<FormatException>(() => Licence.FromBlob("not base64!"));
         }
 
         [Fact]

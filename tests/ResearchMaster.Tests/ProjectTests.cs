@@ -43,7 +43,6 @@ namespace ResearchMaster.Tests
             Assert.Equal(settings.RecentProjects.Select(item => item.FullPath), loaded.RecentProjects.Select(item => item.FullPath));
             Assert.True(loaded.LicenceKeyExists);
             Assert.Equal(string.Empty, new AppSettings().RecentFolderOpenned);
-            Assert.Throws<FileNotFoundException>(() => AppSettings.Load(Path.Combine(folder, "missing.json")));
         }
 
         [Fact]

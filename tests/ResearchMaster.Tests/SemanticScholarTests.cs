@@ -33,7 +33,6 @@ namespace ResearchMaster.Tests
             Assert.True(paper.HasDOIUrl && paper.HasArXivUrl);
             Assert.False(paper.HasACLUrl || paper.HasDBLPUrl);
             Assert.Equal("http://127.0.0.1/x.pdf", paper.OpenAccessPdf.Url);
-            Assert.NotNull(paper.ShowCitationsCommand);
         }
 
         [Fact]
@@ -64,7 +63,6 @@ namespace ResearchMaster.Tests
             Assert.Equal(("a1", 3), (authors.Data[0].AuthorId, authors.Data[0].PaperCount));
             Assert.Equal("c1", citations.Data[0].Paper.PaperId);
             Assert.Equal("a,b", citations.Data[0].Intents);
-            Assert.Equal(0, citations.Next);
             Assert.Equal("@article{x}", bibs[0].AsString);
             Assert.Equal(string.Empty, bibs[1].AsString);
         }

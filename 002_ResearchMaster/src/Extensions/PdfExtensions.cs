@@ -1,4 +1,5 @@
 using DevExpress.Pdf;
+using ResearchMaster.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,6 +57,34 @@ namespace ResearchMaster.Extensions
         public static PdfDocumentPosition GetAnnotationStartPoint(this PdfDocumentProcessor pdfProcessor, PdfTextMarkupAnnotation annotation)
         {
             return new PdfDocumentPosition(annotation.Page.GetPageIndex() + 1, annotation.Quads[0].P1);
+        }
+
+        /// <summary>
+        /// The highlights of the loaded PDF of the topic's article, page by page, as the notes of
+        /// the Word export.
+        /// </summary>
+        public static List<ArticleNote> GetHighlightNotes(this PdfDocumentProcessor pdfProcessor, string topic, Article article, string file)
+        {
+            var notes = new List<ArticleNote>();
+            foreach (PdfPage page in pdfProcessor.Document.Pages)
+            {
+                foreach (PdfTextMarkupAnnotation highlight in page.Annotations.OfType<PdfTextMarkupAnnotation>().Where(a => a.MarkupType == PdfTextMarkupAnnotationType.Highlight))
+                {
+                    notes.Add(new ArticleNote
+                    {
+                        ArticleName = article.Paper?.Title ?? article.FileName,
+                        Comment = highlight.Contents,
+                        HighlighedText = pdfProcessor.GetHighlightedText(highlight),
+                        File = file,
+                        Topic = topic,
+                        PageNumber = page.GetPageIndex() + 1,
+                        AnnotationName = highlight.Name,
+                        AnnotationArea = pdfProcessor.GetAnnotationStartArea(highlight),
+                        Paper = article.Paper
+                    });
+                }
+            }
+            return notes;
         }
 
         #region static methods
