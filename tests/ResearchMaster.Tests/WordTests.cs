@@ -91,6 +91,7 @@ namespace ResearchMaster.Tests
                 Style title = styles.Values.Single(s => s.StyleName.Val == "TitleStyle");
                 Assert.Equal(2, title.StyleParagraphProperties.OutlineLevel.Val.Value);
                 Assert.Equal("4682B4", title.StyleRunProperties.Color.Val.Value);
+                Assert.Equal(2, styles.Values.Count(s => s.StyleName.Val == "H2Style"));
             }
             File.Delete(pdf);
             File.Delete(file);
