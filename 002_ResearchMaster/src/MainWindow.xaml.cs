@@ -177,7 +177,14 @@ namespace ResearchMaster
                         }
                     }
                 }
-                MSWordHelper.ExtractHighlightsFromArticles(dialog.FileName, notes);
+                try
+                {
+                    MSWordHelper.ExtractHighlightsFromArticles(dialog.FileName, notes);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(dialog.FileName + ": " + ex.Message, "Application error", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
             }
         }
     }

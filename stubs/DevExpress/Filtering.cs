@@ -63,7 +63,8 @@ namespace DevExpress.Data.Filtering
         Custom,
         Contains,
         StartsWith,
-        EndsWith
+        EndsWith,
+        IsNullOrEmpty
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using System;
 using DevExpress.Data.Filtering;
 using ResearchMaster.Extensions;
 using Xunit;
@@ -32,17 +31,24 @@ namespace ResearchMaster.Tests
             Assert.Empty(nested.ExtractTokens());
             Assert.Empty(reversed.ExtractTokens());
             Assert.Empty(((CriteriaOperator)null).ExtractTokens());
+            Assert.Empty(new FunctionOperator(FunctionOperatorType.IsNullOrEmpty, new OperandProperty("Title")).ExtractTokens());
             Assert.Equal("2020", new BinaryOperator("Year", 2020).ExtractTokens()["Year"]);
         }
 
         [Fact]
-        public void ARepeatedPropertyThrows()
+        public void ARepeatedPropertyKeepsTheLastValue()
         {
             var filter = new GroupOperator(GroupOperatorType.And,
                 new BinaryOperator("Year", 2000, BinaryOperatorType.Greater),
-                new BinaryOperator("Year", 2010, BinaryOperatorType.Less));
+                new BinaryOperator("Year", 2010, BinaryOperatorType.Less),
+                new BinaryOperator("Title", "graph"),
+                new FunctionOperator(FunctionOperatorType.Contains, new OperandProperty("Title"), new OperandValue("deep")));
 
-            Assert.Throws<ArgumentException>(() => filter.ExtractTokens());
+            var tokens = filter.ExtractTokens();
+
+            Assert.Equal(2, tokens.Count);
+            Assert.Equal("2010", tokens["Year"]);
+            Assert.Equal("deep", tokens["Title"]);
         }
     }
 }

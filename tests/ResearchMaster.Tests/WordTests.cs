@@ -91,8 +91,9 @@ namespace ResearchMaster.Tests
                 Style title = styles.Values.Single(s => s.StyleName.Val == "TitleStyle");
                 Assert.Equal(2, title.StyleParagraphProperties.OutlineLevel.Val.Value);
                 Assert.Equal("4682B4", title.StyleRunProperties.Color.Val.Value);
-                Assert.Equal(2, styles.Values.Count(s => s.StyleName.Val == "H2Style"));
+                Assert.Single(styles.Values, s => s.StyleName.Val == "H2Style");
             }
+            Assert.ThrowsAny<IOException>(() => MSWordHelper.ExtractHighlightsFromArticles(Path.Combine(pdf + ".missing", "notes.docx"), notes));
             File.Delete(pdf);
             File.Delete(file);
         }

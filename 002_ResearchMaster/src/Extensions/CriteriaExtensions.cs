@@ -57,24 +57,26 @@ namespace ResearchMaster.Extensions
                 return;
             }
 
-            // Add throws on a duplicate property name, e.g. [Year] > 2000 And [Year] < 2010.
-            list.Add(prop.PropertyName, val.Value.ToString());
+            // A repeated property name keeps the last value, e.g. [Year] > 2000 And [Year] < 2010
+            // gives Year -> "2010". A null value gives a null token.
+            list[prop.PropertyName] = val.Value?.ToString();
         }
 
         private static void ExtractFunctional(Dictionary<string, object> list, FunctionOperator? opFunc)
         {
-            if (opFunc is not FunctionOperator)
+            if (opFunc is not FunctionOperator || opFunc.Operands.Count < 2)
             {
                 return;
             }
 
             // With three operands the first is skipped and property and value are read from
             // positions 1 and 2. Otherwise they are positions 0 and 1, e.g. Contains([Title], 'x')
-            // gives Title -> "x".
+            // gives Title -> "x". A function of one operand, e.g. IsNullOrEmpty([Title]), gives none.
             OperandProperty prop = new OperandProperty((opFunc.Operands.Count == 3) ? opFunc.Operands[1].ToString() : opFunc.Operands[0].ToString());
             OperandValue val = new OperandValue((opFunc.Operands.Count == 3) ? opFunc.Operands[2].ToString()! : opFunc.Operands[1].ToString()!);
-            // Brackets and quotes are removed from the text form of the operands.
-            list.Add(prop.PropertyName.Trim('[', ']'), val.Value.ToString().Trim('\''));
+            // Brackets and quotes are removed from the text form of the operands. As above, a
+            // repeated property name keeps the last value.
+            list[prop.PropertyName.Trim('[', ']')] = val.Value.ToString().Trim('\'');
         }
     }
 }

@@ -359,8 +359,8 @@ namespace ResearchMaster.SemanticScholar
             Cursor cursor = Mouse.OverrideCursor;
             Mouse.OverrideCursor = Cursors.Wait;
 
-            // Depends only on IsOpenAccess being true. OpenAccessPdf is not checked here.
-            if (IsOpenAccess == true)
+            // An open access paper may come without its PDF's address; nothing is opened then.
+            if (IsOpenAccess == true && string.IsNullOrEmpty(OpenAccessPdf?.Url) == false)
                 ProcessExtensions.StartUrl(OpenAccessPdf.Url);
 
             Mouse.OverrideCursor = cursor;

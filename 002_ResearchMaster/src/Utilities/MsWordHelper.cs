@@ -11,7 +11,8 @@ namespace ResearchMaster.Utilities
 {
     /// <summary>
     /// Builds a Word file of highlights grouped by topic and then by paper, saves it as OpenXml and
-    /// then opens it.
+    /// then opens it. A failure to build or save the file is thrown to the caller, and nothing is
+    /// opened then.
     /// </summary>
     public class MSWordHelper
     {
@@ -66,9 +67,7 @@ namespace ResearchMaster.Utilities
         private static ParagraphStyle CreateSmallStyle(Document document)
         {       
             ParagraphStyle titleStyle = document.ParagraphStyles.CreateNew(); 
-            // This shares the name "H2Style" with the heading 2 style, so both styles are added to
-            // the collection under one name.
-            titleStyle.Name = "H2Style";
+            titleStyle.Name = "SmallStyle";
             titleStyle.FontSize = 8;
             titleStyle.Italic = true;
             titleStyle.FontName = "Verdana";            
@@ -135,7 +134,7 @@ namespace ResearchMaster.Utilities
                 }
                 catch (Exception Ex)
                 {
-
+                    throw;
                 }
                 
                 document.EndUpdate();
@@ -146,7 +145,7 @@ namespace ResearchMaster.Utilities
                 }
                 catch (Exception)
                 {
-
+                    throw;
                 }                                
             }
             
