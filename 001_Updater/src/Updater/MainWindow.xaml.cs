@@ -89,6 +89,8 @@ namespace Updater
 
         private void DownloadClient_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            ((System.Net.WebClient)sender).Dispose();
+
             if (e.Error == null)
             {
                 AddMessage("Download completed.");
@@ -105,16 +107,18 @@ namespace Updater
 
                     DirectoryInfo directory = new DirectoryInfo(path);
                     AddMessage("Copying files to destination.");
-                    foreach (FileInfo file in directory.GetFiles())
+                    foreach (FileInfo file in directory.GetFiles("*", SearchOption.AllDirectories))
                     {
-                        file.CopyTo(Path.Combine(destination, file.Name), true);
+                        string target = Path.Combine(destination, Path.GetRelativePath(path, file.FullName));
+                        Directory.CreateDirectory(Path.GetDirectoryName(target));
+                        file.CopyTo(target, true);
                     }
                     AddMessage("Deleting temp files.");
                     foreach (FileInfo file in directory.GetFiles())
                     {
                         file.Delete();
                     }
-                    directory.Delete();
+                    directory.Delete(true);
                     File.Delete(DownloadedFile);
                     AddMessage("Update completed successfully.");
 
@@ -126,6 +130,10 @@ namespace Updater
                 }
 
             }
+            else
+            {
+                MessageBox.Show(e.Error.Message, "Application Error", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         private void DownloadClient_DownloadProgressChanged(object sender, System.Net.DownloadProgressChangedEventArgs e)
@@ -133,7 +141,8 @@ namespace Updater
             double bytesIn = double.Parse(e.BytesReceived.ToString());
             double totalBytes = double.Parse(e.TotalBytesToReceive.ToString());
             double percentage = bytesIn / totalBytes * 100;
-            content.Text = messages.ToString() + "Downloading... " + string.Format("{0:0.#}", percentage) + "%";
+            // A server that sends no length gives a total of -1; the bytes received are shown then.
+            content.Text = messages.ToString() + "Downloading... " + (totalBytes > 0 ? string.Format("{0:0.#}", percentage) + "%" : bytesIn + " bytes");
         }
 
         private void closeButton_Click(object sender, RoutedEventArgs e)
